@@ -1,0 +1,103 @@
+using ReflectionStudio.Core.Events;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.OracleClient;
+using System.Windows;
+using System.Windows.Controls;
+namespace WPFExcelReport
+{
+    class BRABERAReport : BaseReport
+    {
+        public OracleConnection OracleDB;
+        public IntexReptServBLClient proxy;
+        private Dictionary<string, object> dicParamater;
+        public DataSet dsResult;
+        public OracleCommand orlReadCommand = new OracleCommand();
+        public DataSet setUI = new DataSet();
+        private string ABPAUFFKRS;
+        private string ABPAUFFLFD;
+        private string ABPAUFFPOS;
+        private string DocType, strCompany;
+        private string strExcelFile;
+        private string CellName = "";
+        private string CellValue = "";
+        public BRABERAReport() : base() { }
+        public BRABERAReport(Dictionary<string, object> dicParamater)
+            : base(dicParamater)
+        {
+
+            this.DocType = dicParamater["DocType"].ToString().Trim();
+            this.strCompany = dicParamater["Company"].ToString().Trim();
+            this.strExcelFile = dicParamater["ExcelFile"].ToString().Trim();
+
+        }
+        public void FillInExcelData(ArrayList columns, DataSet setSoruce, int xStart = 2, int yStart = 1)
+        {
+            try
+            {
+                 DataTable table = setSoruce.Tables["WASTAMM"];
+                DataTable DtSource = new DataTable();
+     
+                DtSource.Columns.Add("VAAART", typeof(String));
+
+                DtSource.Columns.Add("DES", typeof(String));
+
+                DtSource.Columns.Add("TOTWIDTH", typeof(String));
+
+                DtSource.Columns.Add("VALWIDTH", typeof(String));
+
+                DtSource.Columns.Add("WAFGRQM", typeof(String));
+
+                DtSource.Columns.Add("WAFGRLFD", typeof(String));
+
+                DtSource.Columns.Add("YARN", typeof(String));
+
+                DtSource.Columns.Add("WABIND", typeof(String));
+
+                DtSource.Columns.Add("WALOHNA", typeof(String));
+
+                DtSource.Columns.Add("SUPP", typeof(String));
+
+                DtSource.Columns.Add("COMP", typeof(String));
+
+                DtSource.Columns.Add("WANEUD", typeof(String));
+
+                DtSource.Columns.Add("REMARK", typeof(String));
+
+
+                DtSource.Merge(table, false, MissingSchemaAction.Ignore);
+
+                exAgent.DataTableToExcel(DtSource, 3, 1);
+             }
+            catch (Exception ex)
+            {
+                Tracer.Error(ex.StackTrace, ex);
+            }
+        }
+
+        public override void WriteExcelReport(string fileType)
+        {
+            string strSheetName = "",  strDate="";
+            string des = "FSSTYLE";
+            strExcelFile = @"OBBEVEX\OBBEVEXStandard.xls";
+            string fullFileName = @"C:\IntexReport\" + strExcelFile;
+            exAgent.Open(fullFileName);
+            exAgent.Company = strCompany;
+            exAgent.strExcelFile = strExcelFile;
+
+            string strToday;
+
+            strToday = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString();
+            strSheetName = "款号资料" +  strToday + ".xls";
+            strDate = DateTime.Now.ToShortTimeString().Replace(":", "");
+            exAgent.CreateNewSheet(strSheetName, des, strDate, "", "");
+
+            FillInExcelData(columns, this.dsSource, 3, 1);
+
+            base.WriteExcelReport("OpenExcel");
+        }
+
+    }
+}
