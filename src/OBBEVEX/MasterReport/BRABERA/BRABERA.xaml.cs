@@ -1,8 +1,4 @@
-using ReflectionStudio.Components.Buttons;
-using ReflectionStudio.Components.Reports;
-using ReflectionStudio.Components.Reports.Events;
 using ReflectionStudio.Components.UserControls;
-using ReflectionStudio.Components.Windows;
 using ReflectionStudio.Core;
 using ReflectionStudio.Core.Events;
 using ReflectionStudio.Core.Helpers;

@@ -4,17 +4,13 @@ using System.Text;
 using System.Data;
 using System.Data.OracleClient;
 using System.Windows.Controls;
-using ReflectionStudio.Components.Reports;
-using ReflectionStudio.Components.Reports.Events;
 using ReflectionStudio.Core.Events;
 using ReflectionStudio.Components.UserControls;
 using ReflectionStudio.Core.Helpers;
-using RIO.AIS.DataBase.Helpers;
 using System.Linq;
 using System.Windows;
 using Microsoft.Office.Interop.Excel;
 using INTEX.DataBase.Tools;
-using ReflectionStudio.Components.Exporters;
 namespace WPFExcelReport
 {
     public class BRABERAData : BaseFunction

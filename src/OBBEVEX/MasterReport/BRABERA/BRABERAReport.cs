@@ -37,34 +37,56 @@ namespace WPFExcelReport
         {
             try
             {
-                 DataTable table = setSoruce.Tables["WASTAMM"];
+                 DataTable table = setSoruce.Tables["FSSTAMM"];
                 DataTable DtSource = new DataTable();
      
-                DtSource.Columns.Add("VAAART", typeof(String));
+                DtSource.Columns.Add("STYLE", typeof(String));
 
-                DtSource.Columns.Add("DES", typeof(String));
+                DtSource.Columns.Add("STYLENAME", typeof(String));
 
-                DtSource.Columns.Add("TOTWIDTH", typeof(String));
+                DtSource.Columns.Add("COLORNAME", typeof(String));
 
-                DtSource.Columns.Add("VALWIDTH", typeof(String));
+                DtSource.Columns.Add("SIZENAME", typeof(String));
 
-                DtSource.Columns.Add("WAFGRQM", typeof(String));
+                DtSource.Columns.Add("SALESPRICE", typeof(String));
 
-                DtSource.Columns.Add("WAFGRLFD", typeof(String));
+                DtSource.Columns.Add("COSTPRICE", typeof(String));
 
-                DtSource.Columns.Add("YARN", typeof(String));
+                DtSource.Columns.Add("TYPE", typeof(String));
 
-                DtSource.Columns.Add("WABIND", typeof(String));
+                DtSource.Columns.Add("TYPENAME", typeof(String));
 
-                DtSource.Columns.Add("WALOHNA", typeof(String));
+                DtSource.Columns.Add("COLL", typeof(String));
 
-                DtSource.Columns.Add("SUPP", typeof(String));
+                DtSource.Columns.Add("REASON", typeof(String));
 
-                DtSource.Columns.Add("COMP", typeof(String));
+                DtSource.Columns.Add("REASONNAME", typeof(String));
 
-                DtSource.Columns.Add("WANEUD", typeof(String));
+                DtSource.Columns.Add("PRDGROUP", typeof(String));
 
-                DtSource.Columns.Add("REMARK", typeof(String));
+                DtSource.Columns.Add("PRDGRPNAME", typeof(String));
+
+                DtSource.Columns.Add("ARTGROUP", typeof(String));
+
+                DtSource.Columns.Add("ARTGRPNAME", typeof(String));
+
+                DtSource.Columns.Add("MATERIAL", typeof(String));
+
+                DtSource.Columns.Add("MATERIALNAME", typeof(String));
+
+                DtSource.Columns.Add("COUNTRYSTANDARD", typeof(String));
+
+                DtSource.Columns.Add("SAFTYNAME", typeof(String));
+
+                DtSource.Columns.Add("UNIT", typeof(String));
+
+                DtSource.Columns.Add("CONTDATE", typeof(String));
+
+                DtSource.Columns.Add("MARKDATE", typeof(String));
+
+                DtSource.Columns.Add("PURCHASER", typeof(String));
+
+                DtSource.Columns.Add("FSGRRAS", typeof(String));
 
 
                 DtSource.Merge(table, false, MissingSchemaAction.Ignore);
