@@ -26,13 +26,9 @@ namespace Microsoft.Office.Interop.Excel
 
     public class Sheets
     {
-        private List<Worksheet> m_Sheets = new List<Worksheet>();
-
         public object Add()
         {
-            Worksheet sheet = new Worksheet();
-            m_Sheets.Add(sheet);
-            return sheet;
+            return new Worksheet();
         }
     }
 
