@@ -33,11 +33,11 @@ namespace WPFExcelReport
             this.strExcelFile = dicParamater["ExcelFile"].ToString().Trim();
 
         }
-        public void FillInExcelData(ArrayList columns, DataSet setSoruce, int xStart = 2, int yStart = 1)
+        public void FillInExcelData(ArrayList columns, DataSet setSource, int xStart = 2, int yStart = 1)
         {
             try
             {
-                 DataTable table = setSoruce.Tables["FSSTAMM"];
+                 DataTable table = setSource.Tables["FSSTAMM"];
                 DataTable DtSource = new DataTable();
      
                 DtSource.Columns.Add("STYLE", typeof(String));
