@@ -20,22 +20,22 @@ namespace WPFExcelReport
             : base(DicGlobalPara)
         {
         }
-        public DataSet GetFSSTAMM(DataRow dwABPOS)
+        public DataSet GetFSSTAMM(DataRow dwUI)
         {
             DataSet ds;
             DataSet result = new DataSet();
             string doType = "FSSTAMM";
-            string strARTICLE = dwABPOS["ARTICLE"].ToString().Trim();
-            string strARTTYPE = dwABPOS["ARTTYPE"].ToString().Trim();
-            string strCOLL = dwABPOS["COLL"].ToString().Trim();
-            string strREASON = dwABPOS["REASON"].ToString().Trim();
-            string strPRDGRP = dwABPOS["PRDGRP"].ToString().Trim();
-            string strARTGRP = dwABPOS["ARTGRP"].ToString().Trim();
-            string strMATERIAL = dwABPOS["MATERIAL"].ToString().Trim();
-            string strSTANDARD = dwABPOS["STANDARD"].ToString().Trim();
-            string strSAFTY = dwABPOS["SAFTY"].ToString().Trim();
-            string strPURCHASER = dwABPOS["PURCHASER"].ToString().Trim();
-            string strSIZE = dwABPOS["SIZE"].ToString().Trim();
+            string strARTICLE = dwUI["ARTICLE"].ToString().Trim();
+            string strARTTYPE = dwUI["ARTTYPE"].ToString().Trim();
+            string strCOLL = dwUI["COLL"].ToString().Trim();
+            string strREASON = dwUI["REASON"].ToString().Trim();
+            string strPRDGRP = dwUI["PRDGRP"].ToString().Trim();
+            string strARTGRP = dwUI["ARTGRP"].ToString().Trim();
+            string strMATERIAL = dwUI["MATERIAL"].ToString().Trim();
+            string strSTANDARD = dwUI["STANDARD"].ToString().Trim();
+            string strSAFTY = dwUI["SAFTY"].ToString().Trim();
+            string strPURCHASER = dwUI["PURCHASER"].ToString().Trim();
+            string strSIZE = dwUI["SIZE"].ToString().Trim();
 
             try
             {
