@@ -91,7 +91,7 @@ namespace WPFExcelReport
 
                 DtSource.Merge(table, false, MissingSchemaAction.Ignore);
 
-                exAgent.DataTableToExcel(DtSource, 3, 1);
+                exAgent.DataTableToExcel(DtSource, xStart, yStart);
              }
             catch (Exception ex)
             {
